@@ -46,9 +46,9 @@ public class PlayerManager : MonoBehaviour
 				}
 			}
 		}
-		// The first RobotTransformation call passes true and plays "Transformation", then flips
-		// IsCar to false.
-		IsCar = true;
+		// The level starts on foot, so the first RobotTransformation call passes false and plays
+		// "Transformation1", then flips IsCar to true.
+		IsCar = false;
 		GlobalGameHandler.PizzaNo = 0;
 		GlobalGameHandler.LevelPauseFlag = false;
 	}
@@ -86,6 +86,7 @@ public class PlayerManager : MonoBehaviour
 		targetAnimator = Target.GetComponent<Animator>();
 		GlobalGameHandler.locked = true;
 		GlobalGameHandler.gunpicked = false;
+		StartCoroutine(this.HandControl());
 	}
 
 	/// <summary>

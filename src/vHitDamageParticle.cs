@@ -66,3 +66,7 @@ public class HittEffectInfo
         this.hitName = hitName;
     }
 }
+
+public class HitEffect
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RadarSystem : MonoBehaviour
+{
+	// The object that the radar follows.
+	public GameObject Player;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RobotController : MonoBehaviour
+{
+	public void FireSpecialAttack()
+	{
+		GetComponent<Animator>().Play("SpecialAttack");
+	}
+}

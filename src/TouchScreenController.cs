@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The touch controls of a player.
+public class TouchScreenController : MonoBehaviour
+{
+}
