@@ -37,7 +37,7 @@ public class Level
         manager.Transformer = new GameObject("Transformer");
         manager.Transformer.AddComponent<Animator>();
         manager.Transformer.AddComponent<CharacterController>();
-        new GameObject("Transformer Follow").transform.parent = manager.Transformer.transform;
+        new GameObject("Transformer Follow").transform.SetParent(manager.Transformer.transform);
         manager.PlayerCam = new GameObject("Player Camera");
         manager.PlayerCam.AddComponent<Camera>();
         manager.PlayerCam.AddComponent<v3rdPersonCamera>();
@@ -68,7 +68,7 @@ public class Level
         manager.rightKickColliders = new[] { NewCollider("Right Kick Collider") };
         level.car = carChange.car = new GameObject("Car") { tag = "Player", layer = 0 };
         var carChild = new GameObject("Car Child");
-        carChild.transform.parent = level.car.transform;
+        carChild.transform.SetParent(level.car.transform);
         carChild.SetActive(false);
         for (int i = 0; i < level.enemies.Length; i++)
         {

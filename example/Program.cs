@@ -1,7 +1,7 @@
-// The start: does the engine's part for the scripts. It builds and loads the level's scene, then turns
-// each typed line into the key press, button click or collision that the engine would deliver, runs
-// frames, and prints what a player would see.
+// The start: does the engine's part, turning typed lines into the key presses, clicks and collisions
+// that the engine would deliver.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using EVP;
 using Invector;
@@ -84,32 +84,26 @@ public static class Program
     {
         var manager = level.manager;
         var target = PlayerManager.Target;
-        var vehicleCamera = manager.GetComponent<VehicleCameraController>();
-        var carChange = manager.GetComponent<RCCCarChange>();
-        Console.WriteLine($"time {Time.time:F2}s, Target {target?.name} at {target?.transform.position}, animators: player "
+        Console.WriteLine($"time {Time.time:F2}s, Target {target?.name} at {target?.transform.position}, played: "
             + $"{manager.players[GlobalGameHandler.playerNo].GetComponent<Animator>().lastPlayed}, Transformer {manager.Transformer.GetComponent<Animator>().lastPlayed}");
-        Console.WriteLine($"interactable: Kick {manager.Kick.interactable}, Punch {manager.Punch.interactable}, jump {manager.jump.interactable}; shown: "
-            + Shown(manager.Kick.gameObject, manager.Punch.gameObject, manager.jump.gameObject, manager.fire, manager.flyModeEnter.gameObject,
-                manager.flyModeExit.gameObject, manager.upButton.gameObject, manager.downButton.gameObject));
-        Console.WriteLine($"colliders: punch {On(manager.punchColliders[0].GetComponent<BoxCollider>().enabled)}, left kick "
-            + $"{On(manager.leftKickColliders[0].GetComponent<BoxCollider>().enabled)}, right kick {On(manager.rightKickColliders[0].GetComponent<BoxCollider>().enabled)}");
-        Console.WriteLine($"RobotControl {On(manager.RobotControl.activeSelf)}, CarControl {On(manager.CarControl.activeSelf)}, car sitting button "
-            + $"{On(manager.carSittingButton.activeSelf)}, car controls {On(carChange.carControls[0].activeSelf)}");
-        Console.WriteLine($"player camera {On(manager.PlayerCam.GetComponent<Camera>().enabled)}, vehicle camera {On(manager.GetComponent<Camera>().enabled)} "
-            + $"following {vehicleCamera.target?.name}, radar on {manager.GetComponent<RadarSystem>().Player?.name}");
-        Console.WriteLine($"coins {manager.coinCountText.text}, hand {On(manager.hand.activeSelf)}, Target's touch controls "
-            + On(target?.GetComponent<TouchScreenController>()?.enabled == true));
+        Console.WriteLine("interactable: " + Names(new[] { manager.Kick, manager.Punch, manager.jump }.Where(b => b.interactable)));
+        Console.WriteLine("shown: " + Names(new[] { manager.Kick.gameObject, manager.Punch.gameObject, manager.jump.gameObject, manager.fire,
+            manager.flyModeEnter.gameObject, manager.flyModeExit.gameObject, manager.upButton.gameObject, manager.downButton.gameObject, manager.RobotControl,
+            manager.CarControl, manager.carSittingButton, manager.hand }.Concat(manager.GetComponent<RCCCarChange>().carControls).Where(g => g.activeSelf)));
+        Console.WriteLine("colliders on: " + Names(manager.punchColliders.Concat(manager.leftKickColliders).Concat(manager.rightKickColliders)
+            .Where(c => c.GetComponent<BoxCollider>().enabled)));
+        Console.WriteLine("cameras on: " + Names(new[] { manager.PlayerCam.GetComponent<Camera>(), manager.GetComponent<Camera>() }.Where(c => c.enabled))
+            + $", vehicle camera follows {manager.GetComponent<VehicleCameraController>().target?.name}, radar on {manager.GetComponent<RadarSystem>().Player?.name}");
+        Console.WriteLine($"coins {manager.coinCountText.text}, Target's touch controls on: {target?.GetComponent<TouchScreenController>()?.enabled == true}");
         foreach (var enemy in level.enemies)
         {
             var motor = enemy.GetComponent<v_AIMotor>();
             Console.WriteLine($"{enemy.name}: health {enemy.GetComponent<v_SpriteHealth>().currentHealth}, detect {motor.minDetectDistance}/{motor.maxDetectDistance}/"
-                + $"{motor.distanceToLostTarget}, sensor targets [{string.Join(", ", enemy.GetComponent<v_AISphereSensor>().targetsInArea.Select(t => t.name))}]");
+                + $"{motor.distanceToLostTarget}, sensor targets: {Names(enemy.GetComponent<v_AISphereSensor>().targetsInArea)}");
         }
         Console.WriteLine($"LevelTargetCount {GlobalGameHandler.LevelTargetCount}, damage_player {GlobalGameHandler.damage_player}, "
             + $"LevelSuccessFlag {GlobalGameHandler.LevelSuccessFlag}, LevelOverFlag {GlobalGameHandler.LevelOverFlag}");
     }
 
-    private static string On(bool on) => on ? "on" : "off";
-
-    private static string Shown(params GameObject[] buttons) => string.Join(" ", buttons.Where(b => b.activeSelf).Select(b => b.name));
+    private static string Names(IEnumerable<UnityEngine.Object> objects) => string.Join(", ", objects.Select(o => o.name));
 }

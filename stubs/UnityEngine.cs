@@ -48,7 +48,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
         public void SendMessage(string methodName, object value = null)
         {
             if (activeSelf)
@@ -85,18 +84,15 @@ namespace UnityEngine
     public class Transform : Component
     {
         private readonly List<Transform> children = new List<Transform>();
-        private Transform parentTransform;
         public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent
+        public Transform parent { get; private set; }
+
+        public void SetParent(Transform parent)
         {
-            get => parentTransform;
-            set
-            {
-                parentTransform = value;
-                value.children.Add(this);
-            }
+            this.parent = parent;
+            parent.children.Add(this);
         }
 
         public Transform GetChild(int index) => children[index];
@@ -145,7 +141,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        /// <summary>Turns z degrees about z, then x about x, then y about y.</summary>
+        // Turns about z, then x, then y, as the engine does.
         public static Quaternion Euler(Vector3 euler)
         {
             double hx = euler.x * Math.PI / 360.0, hy = euler.y * Math.PI / 360.0, hz = euler.z * Math.PI / 360.0;
@@ -184,7 +180,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    /// <summary>Kept in memory for the run.</summary>
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
@@ -220,7 +215,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
 
-        /// <summary>Moves its object by motion, as the engine does only while the controller is enabled.</summary>
+        // As in the engine, a disabled controller does not move.
         public void Move(Vector3 motion)
         {
             if (enabled)
@@ -230,7 +225,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Plays nothing: it keeps the last state played and its bools, so a caller can see them.</summary>
+    // Plays nothing: it keeps the last state played and its bools, for a caller to see.
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -257,11 +252,9 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
     }
 
-    /// <summary>
-    /// The engine's part: frames of a fixed length on game time. Each frame sends Awake once, then Start
-    /// once, then Update, to the enabled MonoBehaviours of active objects, then resumes the coroutines
-    /// that are due. An exception in a script is written out and the loop goes on.
-    /// </summary>
+    // The engine's part: fixed frames on game time, each sending Awake once, Start once and Update to the
+    // enabled MonoBehaviours of active objects, then resuming the coroutines due. A script's exception is
+    // written out and the loop goes on.
     public static class Engine
     {
         public const float frameLength = 0.02f;
@@ -289,7 +282,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs one frame with the key down.</summary>
         public static void Press(KeyCode key)
         {
             Input.down = key;
@@ -335,7 +327,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs the routine up to its next yield: a WaitForSeconds resumes it that much later, anything else next frame.</summary>
+        // Runs the routine to its next yield: a WaitForSeconds resumes it that much later, others next frame.
         internal static void Step(IEnumerator routine)
         {
             routines.Remove(routine);
