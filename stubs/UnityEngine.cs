@@ -87,13 +87,7 @@ namespace UnityEngine
         public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent { get; private set; }
-
-        public void SetParent(Transform parent)
-        {
-            this.parent = parent;
-            parent.children.Add(this);
-        }
+        public void SetParent(Transform parent) => parent.children.Add(this);
 
         public Transform GetChild(int index) => children[index];
 
