@@ -61,12 +61,10 @@ public class Level
         {
             hidden.SetActive(false);
         }
-        manager.joystick = new Texture();
-        manager.touchJoystick = new Texture();
         manager.punchColliders = new[] { NewCollider("Punch Collider") };
         manager.leftKickColliders = new[] { NewCollider("Left Kick Collider") };
         manager.rightKickColliders = new[] { NewCollider("Right Kick Collider") };
-        level.car = carChange.car = new GameObject("Car") { tag = "Player", layer = 0 };
+        level.car = carChange.car = new GameObject("Car") { tag = "Player" };
         var carChild = new GameObject("Car Child");
         carChild.transform.SetParent(level.car.transform);
         carChild.SetActive(false);

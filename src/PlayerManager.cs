@@ -57,6 +57,7 @@ public class PlayerManager : MonoBehaviour
 	{
 		if (this.touchScreen)
 		{
+			Target.GetComponent<TouchScreenController>().enabled = true;
 			return;
 		}
 		hand.SetActive(false);
@@ -119,7 +120,7 @@ public class PlayerManager : MonoBehaviour
 		{
 			// The jump lift is 10 units per second, scaled by deltaTime.
 			this.moveDirection = base.transform.TransformDirection(Vector3.up) * 10f;
-			Target.GetComponent<CharacterController>().Move(this.moveDirection * Time.deltaTime);
+			Target.transform.position += this.moveDirection * Time.deltaTime;
 		}
 		if (!GlobalGameHandler.LevelPauseFlag && GlobalGameHandler.gameState == GlobalGameHandler.GameState.GameStart)
 		{
@@ -212,7 +213,7 @@ public class PlayerManager : MonoBehaviour
 		Transformer.transform.rotation = Target.transform.rotation;
 		// The pitch is forced to 90 degrees so the transformer model lies flat during the
 		// animation.
-		Transformer.transform.rotation = Quaternion.Euler(new Vector3(90f, Transformer.transform.rotation.y, Transformer.transform.rotation.z));
+		Transformer.transform.rotation = Quaternion.Euler(new Vector3(90f, Transformer.transform.rotation.eulerAngles.y, Transformer.transform.rotation.eulerAngles.z));
 		Transformer.SetActive(true);
 		RobotControl.SetActive(false);
 		CarControl.SetActive(false);
@@ -372,6 +373,7 @@ public class PlayerManager : MonoBehaviour
 		yield return new WaitForSeconds(4f);
 		Transformer.GetComponent<Animator>().enabled = false;
 		yield return new WaitForSeconds(2f);
+		Target = players[GlobalGameHandler.playerNo];
 		if (IsCar)
 		{
 			this.SetPostionCar();

@@ -144,6 +144,12 @@ namespace UnityEngine
                 (float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
         }
 
+        // The degrees, 0 to 360, that Euler turns back into this.
+        public Vector3 eulerAngles => new Vector3(Degrees(Math.Asin(Math.Clamp(2f * (w * x - y * z), -1f, 1f))),
+            Degrees(Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y))), Degrees(Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z))));
+
+        private static float Degrees(double radians) => (float)((radians * 180.0 / Math.PI + 360.0) % 360.0);
+
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             float tx = 2f * (q.y * v.z - q.z * v.y), ty = 2f * (q.z * v.x - q.x * v.z), tz = 2f * (q.x * v.y - q.y * v.x);

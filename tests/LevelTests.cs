@@ -81,11 +81,14 @@ public class LevelTests
     public void EachTransformationSwitchesFormIn8Seconds()
     {
         Load();
+        manager.players[0].transform.rotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
         Engine.Press(KeyCode.T);
+        Assert.True(manager.Transformer.transform.TransformDirection(Vector3.up).x > 0.99f);
         Engine.Run(7.9f);
         Assert.False(manager.CarControl.activeSelf || manager.RobotControl.activeSelf);
         Engine.Run(0.1f);
         Assert.True(manager.CarControl.activeSelf);
+        Assert.Same(manager.players[0], PlayerManager.Target);
         Engine.Press(KeyCode.T);
         Engine.Run(8f);
         Assert.True(manager.RobotControl.activeSelf && !manager.CarControl.activeSelf);
@@ -107,11 +110,13 @@ public class LevelTests
     }
 
     [Fact]
-    public void ControlsSwitchHidesTheHandAndTouchControls()
+    public void ControlsSwitchTogglesTheTouchControlsAndHidesTheHand()
     {
         Load();
         Click("ControlsChange");
         Assert.False(manager.hand.activeSelf || PlayerManager.Target.GetComponent<TouchScreenController>().enabled);
+        Click("ControlsChange");
+        Assert.True(PlayerManager.Target.GetComponent<TouchScreenController>().enabled);
     }
 
     [Fact]
@@ -199,6 +204,7 @@ public class LevelTests
         Assert.True(On(manager.leftKickColliders) && On(manager.rightKickColliders) && PlayerManager.IsJump);
         Assert.False(manager.players[0].GetComponent<CharacterController>().enabled);
         Engine.Run(1.5f);
+        Assert.InRange(manager.players[0].transform.position.y, 14f, 16f);
         Assert.False(On(manager.leftKickColliders) || On(manager.rightKickColliders) || PlayerManager.IsJump);
         Assert.True(manager.players[0].GetComponent<CharacterController>().enabled && Buttons);
     }
