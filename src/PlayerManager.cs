@@ -2,7 +2,6 @@ using System.Collections;
 using EVP;
 using Invector;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class PlayerManager : MonoBehaviour

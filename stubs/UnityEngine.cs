@@ -363,10 +363,3 @@ namespace UnityEngine.UI
         public string text;
     }
 }
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-    }
-}
