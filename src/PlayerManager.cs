@@ -231,7 +231,7 @@ public class PlayerManager : MonoBehaviour
 
 	/// <summary>
 	/// i selects the move: 0 kick, 1 punch, 2 jump attack, 3 special. Any other value only disables
-	/// the buttons, and nothing re-enables them because no waitforKick1 is started.
+	/// the buttons, and nothing re-enables them because no waitForAttackEnd is started.
 	/// </summary>
 	public void RobotKick(int i)
 	{
@@ -239,22 +239,22 @@ public class PlayerManager : MonoBehaviour
 		
 		if (i == 0)
 		{
-			// The left kick collider is live from 0.26 s until waitforKick1 turns it off at 0.8 s.
+			// The left kick collider is live from 0.26 s until waitForAttackEnd turns it off at 0.8 s.
 			StartCoroutine(this.waitForKick(0.26f));
 			targetAnimator.Play("Kick");
-			StartCoroutine(this.waitforKick1(0.8f));
+			StartCoroutine(this.waitForAttackEnd(0.8f));
 		}
 		else if (i == 1)
 		{
 			// This is cleared before the hit collider turns on, so the punch can register again.
 			GlobalGameHandler.isAttackedDoneOnce = false;
-			StartCoroutine(this.waitForSec(0.26f));
+			StartCoroutine(this.waitForPunch(0.26f));
 			targetAnimator.Play("Punch");
-			StartCoroutine(this.waitforKick1(0.5f));
+			StartCoroutine(this.waitForAttackEnd(0.5f));
 		}
 		else if (i == 2)
 		{
-			// The CharacterController stays disabled until waitforKick1 re-enables it 1.5 s later.
+			// The CharacterController stays disabled until waitForAttackEnd re-enables it 1.5 s later.
 			// Until then IsJump drives the upward move in Update.
 			Target.GetComponent<CharacterController>().enabled = false;
 			Target.GetComponent<CharacterController>().Move(new Vector3(base.transform.position.x, 10f, base.transform.position.z + 0.05f));
@@ -262,7 +262,7 @@ public class PlayerManager : MonoBehaviour
 			rightKickColliders[0].GetComponent<BoxCollider>().enabled = true;
 			IsJump = true;
 			targetAnimator.Play("Attack");
-			StartCoroutine(this.waitforKick1(1.5f));
+			StartCoroutine(this.waitForAttackEnd(1.5f));
 		}
 		else if (i == 3)
 		{
@@ -272,10 +272,10 @@ public class PlayerManager : MonoBehaviour
 			{
 				GlobalGameHandler.isAttackedDoneOnce = false;
 				GlobalGameHandler.isSpecialAttackNinja = true;
-				StartCoroutine(this.waitForSec(0.8f));
+				StartCoroutine(this.waitForPunch(0.8f));
 			}
 			Target.GetComponent<RobotController>().FireSpecialAttack();
-			StartCoroutine(this.waitforKick1(1.2f));
+			StartCoroutine(this.waitForAttackEnd(1.2f));
 		}
 		Kick.interactable = false;
 		Punch.interactable = false;
@@ -289,7 +289,7 @@ public class PlayerManager : MonoBehaviour
 		yield break;
 	}
 
-	private IEnumerator waitForSec(float i)
+	private IEnumerator waitForPunch(float i)
 	{
 		yield return new WaitForSeconds(i);
 		punchColliders[0].GetComponent<BoxCollider>().enabled = true;
@@ -301,7 +301,7 @@ public class PlayerManager : MonoBehaviour
 	/// controller, and turns all hit colliders off. It always touches only index 0 of each collider
 	/// array.
 	/// </summary>
-	private IEnumerator waitforKick1(float i)
+	private IEnumerator waitForAttackEnd(float i)
 	{
 		yield return new WaitForSeconds(i);
 		if (GlobalGameHandler.pistolSelected)
