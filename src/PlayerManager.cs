@@ -282,16 +282,16 @@ public class PlayerManager : MonoBehaviour
 		jump.interactable = false;
 	}
 
-	private IEnumerator waitForKick(float i)
+	private IEnumerator waitForKick(float seconds)
 	{
-		yield return new WaitForSeconds(i);
+		yield return new WaitForSeconds(seconds);
 		leftKickColliders[0].GetComponent<BoxCollider>().enabled = true;
 		yield break;
 	}
 
-	private IEnumerator waitForPunch(float i)
+	private IEnumerator waitForPunch(float seconds)
 	{
-		yield return new WaitForSeconds(i);
+		yield return new WaitForSeconds(seconds);
 		punchColliders[0].GetComponent<BoxCollider>().enabled = true;
 		yield break;
 	}
@@ -301,9 +301,9 @@ public class PlayerManager : MonoBehaviour
 	/// controller, and turns all hit colliders off. It always touches only index 0 of each collider
 	/// array.
 	/// </summary>
-	private IEnumerator waitForAttackEnd(float i)
+	private IEnumerator waitForAttackEnd(float seconds)
 	{
-		yield return new WaitForSeconds(i);
+		yield return new WaitForSeconds(seconds);
 		if (GlobalGameHandler.pistolSelected)
 		{
 			targetAnimator.SetBool("Pistol", true);
@@ -346,10 +346,10 @@ public class PlayerManager : MonoBehaviour
 		Transformer.SetActive(false);
 	}
 
-	private IEnumerator WaitForControl(bool IsCars)
+	private IEnumerator WaitForControl(bool wasCar)
 	{
 		yield return new WaitForSeconds(2f);
-			if (IsCars)
+			if (wasCar)
 			{
 			Transformer.GetComponent<Animator>().enabled = true;
 				Transformer.GetComponent<Animator>().Play("Transformation");
